@@ -117,8 +117,8 @@ namespace EllaTro
                             string convertedValue = GetHtmlFromXml(GetContentsOfFile(fileName));
                             // The file is read a second time because GetHtmlFromXml strips the
                             // namespace from its copy. The serializer needs the namespace to match
-                            // XmlReport. If deserialization returns null, WriteMetaData throws and
-                            // this file is skipped.
+                            // XmlReport. If deserialization fails, its error is printed and this
+                            // file is skipped.
                             string metaDataValue = GetHtmlMetaData(GetContentsOfFile(fileName));
                             FileInfo fileInfo = new FileInfo(fileName);
 
@@ -221,9 +221,8 @@ namespace EllaTro
             }
             catch (Exception)
             {
-                // Any parse or type mismatch returns null instead of throwing, so callers must
-                // expect null.
-                return null;
+                // Any parse or type mismatch is passed on, so the caller sees the real error.
+                throw;
             }
             finally
             {

@@ -106,6 +106,8 @@ namespace EllaTro.Tests
             // A broken file is reported and skipped while the others convert.
             this.WriteReport("good.xml", false, TwoActions);
             File.WriteAllText(Path.Combine(this.Source, "broken.xml"), "<XmlReport><Status>");
+            // One that transforms but does not deserialize (no vendor namespace) gets its real error.
+            File.WriteAllText(Path.Combine(this.Source, "plain.xml"), "<XmlReport><Status>Success</Status></XmlReport>");
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
@@ -119,6 +121,7 @@ namespace EllaTro.Tests
             }
 
             Assert.Contains("broken.xml" + Environment.NewLine + "Unexpected end of file", output.ToString());
+            Assert.Contains("plain.xml" + Environment.NewLine + "There is an error in XML document", output.ToString());
             Assert.Equal(new[] { "good.html" }, this.TargetFiles());
 
             // A missing source folder ends the run before the target is created.
