@@ -20,9 +20,7 @@ namespace EllaTro
         {
             get
             {
-                string returnValue = null;
-
-                returnValue = Resources.ReportXSL;
+                string returnValue = Resources.ReportXSL;
 
                 foreach (string key in ReportVariables.Keys)
                 {
